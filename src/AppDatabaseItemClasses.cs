@@ -13,7 +13,7 @@ namespace Fenvilia {
         public String sAddress2;
         public String sMeterSN;   // meter on site
         public String sNewMeterSN;   // meter on site
-        public String AmrSerialNumber;       // amr on site
+        public String sAMRSN;       // amr on site
         public String sNewAMRSN;       // amr on site
         public String sRouteID;  // meter set route
         public String sNewRouteID;  // meter set route
@@ -58,7 +58,7 @@ namespace Fenvilia {
             iMeterTypeID = 0;
             sMeterSN = "";
             sNewMeterSN = "";
-            AmrSerialNumber = "";
+            sAMRSN = "";
             sNewAMRSN = "";
             iReadTypeID = 0;
             iMeterResolutionID = 0;
@@ -77,6 +77,51 @@ namespace Fenvilia {
             sStampStatusChange = "";
             iDeleted = 0;
             iVersion = 0;
+        }
+    }
+    /// <summary>
+    /// One install as it is uploaded: old and new values side by side. iNewMeterResolutionID and
+    /// iDeviceType start at -1, as AssemblePost sends them only when above -1.
+    /// </summary>
+    class UpdateInstall {
+        public int iInstallerID;
+        public int iUniqueID;
+        public String sNewMeterSN;
+        public String sOldMeterSN;
+        public String sNewAMRSN;
+        public String sOldAMRSN;
+        public String sNewRouteID;
+        public String sOldRouteID;
+        public int iNewMeterResolutionID;
+        public int iOldReading;
+        public int iNewReading;
+        public int iStatus;
+        public int iDeviceType;
+        public String sLatitude;
+        public String sLongitude;
+        public String sExtraServices;
+        public String sStampStatusChange;
+        public UpdateInstall() {
+            Init();
+        }
+        public void Init() {
+            iInstallerID = 0;
+            iUniqueID = 0;
+            sNewMeterSN = "";
+            sOldMeterSN = "";
+            sNewAMRSN = "";
+            sOldAMRSN = "";
+            sNewRouteID = "";
+            sOldRouteID = "";
+            iNewMeterResolutionID = -1;
+            iOldReading = 0;
+            iNewReading = 0;
+            iStatus = 0;
+            iDeviceType = -1;
+            sLatitude = "";
+            sLongitude = "";
+            sExtraServices = "";
+            sStampStatusChange = "";
         }
     }
     class ConfigItemClass {

@@ -64,6 +64,14 @@ namespace Fenvilia
                 iConfigIDSection = 1081;
                 iConfigIDMeterResolution = 8001;          //could be moved to  database, 
             }
+
+            // A base address in App.config, when set, points both at that sync server
+            string sSyncBaseURL = System.Configuration.ConfigurationManager.AppSettings["SyncBaseURL"];
+            if (!String.IsNullOrEmpty(sSyncBaseURL))
+            {
+                sBaseSyncURL = sSyncBaseURL + "mobile_exch.php?";
+                sBaseSyncImageURL = sSyncBaseURL + "mobile_image.php?";
+            }
         }
 
         // Fills the meter model lookup table

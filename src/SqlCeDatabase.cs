@@ -170,7 +170,7 @@ namespace Fenvilia
         /// Only the first row is read. Table, where clause and column are pasted into the SQL as
         /// given, so callers must quote any values.
         /// </summary>
-        public bool SelectReturnIntCol(string sTable, string sWhereClause, string sColName, ref int iResult, ref string sErrMessage, ref int iErrCode)
+        public bool SelectReturnIntCol(string sTable, string sWhereClause, string sColName, ref int iResult, ref string sErrMessage, ref int iErrCode, params SqlCeParameter[] aParams)
         {
             string sSQL;
             sErrMessage = "";
@@ -183,6 +183,7 @@ namespace Fenvilia
                 SqlCeDataReader SQLRead = null;
                 sSQL = "select " + sColName + " from " + sTable + " where " + sWhereClause;
                 cesqlcmd.CommandText = sSQL;
+                cesqlcmd.Parameters.AddRange(aParams);
                 SQLRead = cesqlcmd.ExecuteReader();
                 if (SQLRead.Read())
                 {
@@ -213,7 +214,7 @@ namespace Fenvilia
         /// Same contract as SelectReturnIntCol. A DBNull value reads as an empty string but still
         /// returns true.
         /// </summary>
-        public bool SelectReturnStringCol(string sTable, string sWhereClause, string sColName, ref string sResult, ref string sErrMessage, ref int iErrCode)
+        public bool SelectReturnStringCol(string sTable, string sWhereClause, string sColName, ref string sResult, ref string sErrMessage, ref int iErrCode, params SqlCeParameter[] aParams)
         {
             string sSQL;
             sErrMessage = "";
@@ -226,6 +227,7 @@ namespace Fenvilia
                 SqlCeDataReader SQLRead = null;
                 sSQL = "select " + sColName + " from " + sTable + " where " + sWhereClause;
                 cesqlcmd.CommandText = sSQL;
+                cesqlcmd.Parameters.AddRange(aParams);
                 SQLRead = cesqlcmd.ExecuteReader();
                 if (SQLRead.Read())
                 {
@@ -255,7 +257,7 @@ namespace Fenvilia
         /// 13:05:00. An aggregate always yields one row, so when nothing matches this returns true
         /// with an empty string.
         /// </summary>
-        public bool SelectMaxStampUpdate(string sTable, string sWhereClause, ref string sResult, ref string sErrMessage, ref int iErrCode)
+        public bool SelectMaxStampUpdate(string sTable, string sWhereClause, ref string sResult, ref string sErrMessage, ref int iErrCode, params SqlCeParameter[] aParams)
         {
             string sSQL;
             sErrMessage = "";
@@ -268,6 +270,7 @@ namespace Fenvilia
                 SqlCeDataReader SQLRead = null;
                 sSQL = "select convert(nvarchar, max(stamp_updated),120) as maxstamp from " + sTable + " where " + sWhereClause;
                 cesqlcmd.CommandText = sSQL;
+                cesqlcmd.Parameters.AddRange(aParams);
                 SQLRead = cesqlcmd.ExecuteReader();
                 if (SQLRead.Read())
                 {
@@ -297,7 +300,7 @@ namespace Fenvilia
         /// The reader is handed to the caller, who must close it. On no rows, sqlRead is left
         /// unchanged and the empty reader is never closed.
         /// </summary>
-        public bool SelectReturnReader(string sTable, string sWhereClause, string sColumnList, ref SqlCeDataReader sqlRead, ref string sErrMessage, ref int iErrCode)
+        public bool SelectReturnReader(string sTable, string sWhereClause, string sColumnList, ref SqlCeDataReader sqlRead, ref string sErrMessage, ref int iErrCode, params SqlCeParameter[] aParams)
         {
             SqlCeCommand cesqlcmd = cesqlConn.CreateCommand();
             string sSQL;
@@ -311,6 +314,7 @@ namespace Fenvilia
                 sSQL = "select " + sColumnList + " from " + sTable + " where " + sWhereClause;
 
                 cesqlcmd.CommandText = sSQL;
+                cesqlcmd.Parameters.AddRange(aParams);
                 // Scrollable so the caller can move back and forth through the rows; plain
                 // ExecuteReader would be forward only.
                 reader = cesqlcmd.ExecuteResultSet(ResultSetOptions.Scrollable);
@@ -338,7 +342,7 @@ namespace Fenvilia
         /// <summary>
         /// Runs any statement text as given; the caller builds and quotes it.
         /// </summary>
-        public bool ExecuteNonQuery(string sCmd, ref string sErrMessage, ref int iErrCode)
+        public bool ExecuteNonQuery(string sCmd, ref string sErrMessage, ref int iErrCode, params SqlCeParameter[] aParams)
         {
             SqlCeCommand cesqlcmd = cesqlConn.CreateCommand();
             sErrMessage = "";
@@ -346,6 +350,7 @@ namespace Fenvilia
             try
             {
                 cesqlcmd.CommandText = (sCmd);
+                cesqlcmd.Parameters.AddRange(aParams);
                 cesqlcmd.ExecuteNonQuery();
             }
             catch (SqlCeException e)

@@ -379,7 +379,7 @@ namespace Fenvilia
                         // order ("09" sorts after "02").
                         if (s_Second_Digits.CompareTo(s_Second_Compare) > 0)
                         {
-                            if (s_Second_Digits == "08")
+                            if (s_Second_Digits == "09")
                             {
                                 bExceeds = true;                                                                    //Limit reached... Now we can Break out and stop
                                 break;
@@ -407,7 +407,7 @@ namespace Fenvilia
             s_Second_Digits = i_Test.ToString("00");
 
             //File name: account number, image number and time of day.
-            s_ReturnFileName = Globals.sImageFolder + "\\" + s_Account_And_First_Compare + s_Second_Digits + DateTime.Now.ToString("HHmmss") + ".jpg";
+            s_ReturnFileName = System.IO.Path.Combine(Globals.sImageFolder, s_Account_And_First_Compare + s_Second_Digits + DateTime.Now.ToString("HHmmss") + ".jpg");
 
             return b_reply;
         }

@@ -1,0 +1,53 @@
+create table Setting (
+    SettingID int not null primary key,
+    Code nvarchar(255)
+);
+create table Config (
+    UniqueID int not null primary key,
+    ConfigID int,
+    Code nvarchar(50),
+    Descr nvarchar(255),
+    Text1Qual nvarchar(50),
+    Text1 nvarchar(255),
+    Text2Qual nvarchar(50),
+    Text2 nvarchar(255),
+    Text3Qual nvarchar(50),
+    Text3 nvarchar(255),
+    Long1 int,
+    Long2 int,
+    Long3 int,
+    stamp_updated datetime,
+    Deleted smallint,
+    Version int
+);
+create table Account (
+    UniqueID int not null primary key,
+    AccountCode nvarchar(50),
+    ServiceNo int,
+    Name nvarchar(100),
+    Address1 nvarchar(100),
+    Address2 nvarchar(100),
+    MeterSN nvarchar(50),
+    NewMeterSN nvarchar(50),
+    AMRSN nvarchar(50),
+    NewAMRSN nvarchar(50),
+    RouteID nvarchar(50),
+    NewRouteID nvarchar(50),
+    SectionID int,
+    MeterTypeID int,
+    ReadTypeID int,
+    MeterResolutionID int,
+    NewMeterResolutionID int,
+    Status int,
+    InstallerID int,
+    OldReading int,
+    NewReading int,
+    DeviceTypeID int,
+    Latitude nvarchar(20),
+    Longitude nvarchar(20),
+    ExtraServices nvarchar(50),
+    stamp_updated datetime,
+    stamp_status_change datetime,
+    Deleted smallint,
+    Version int
+);
