@@ -489,6 +489,7 @@ namespace Fenvilia
             CloseCurrentVideoSource();
            
             OpenCamera();
+            Globals.sSelectedCameraName = comboBoxCameras.Items[comboBoxCameras.SelectedIndex].ToString();
 
             string iWhere;
 
