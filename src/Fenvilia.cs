@@ -617,7 +617,7 @@ namespace Fenvilia
 
             }
 
-            if (success)
+            if (response != null)
                 response.Close();
 
             return success;

@@ -170,7 +170,7 @@ namespace Fenvilia
         /// Only the first row is read. Table, where clause and column are pasted into the SQL as
         /// given, so callers must quote any values.
         /// </summary>
-        public bool SelectReturnIntCol(string sTable, string sWhereClause, string sColName, ref int iResult, ref string sErrMessage, ref int iErrCode, params SqlCeParameter[] aParams)
+        public bool SelectReturnIntCol(string sTable, string sWhereClause, string sColName, ref int iResult, ref string sErrMessage, ref int iErrCode)
         {
             string sSQL;
             sErrMessage = "";
@@ -183,7 +183,6 @@ namespace Fenvilia
                 SqlCeDataReader SQLRead = null;
                 sSQL = "select " + sColName + " from " + sTable + " where " + sWhereClause;
                 cesqlcmd.CommandText = sSQL;
-                cesqlcmd.Parameters.AddRange(aParams);
                 SQLRead = cesqlcmd.ExecuteReader();
                 if (SQLRead.Read())
                 {

@@ -123,15 +123,21 @@ namespace Fenvilia.Tests
                 frmMain frm = box.StartWithSite();
                 UI.Click(frm, "buttonDownload");
                 string sAccepted = Path.Combine(Globals.sImageFolder, "0000100101120000.jpg");
-                string sRefused = Path.Combine(Globals.sImageFolder, "0000999901120000.jpg");
                 File.WriteAllBytes(sAccepted, new byte[] { 1, 2, 250 });
-                File.WriteAllBytes(sRefused, new byte[] { 1, 2, 3 });
+                // More refusals than the connections a host is given: each refused reply must let its connection go
+                for (int i = 1; i <= 3; i++)
+                {
+                    File.WriteAllBytes(Path.Combine(Globals.sImageFolder, "000099990" + i + "120000.jpg"), new byte[] { 1, 2, 3 });
+                }
 
                 UI.Click(frm, "buttonUpload");
                 Assert.False(File.Exists(sAccepted));
                 Assert.Equal(new byte[] { 1, 2, 250 }, File.ReadAllBytes(Path.Combine(box.sFolder, "received", "images", "0000100101120000.jpg")));
-                Assert.True(File.Exists(sRefused));
-                Assert.Contains("Image 0000999901120000.jpg: edDescr is empty.", UI.Status(frm));
+                for (int i = 1; i <= 3; i++)
+                {
+                    Assert.True(File.Exists(Path.Combine(Globals.sImageFolder, "000099990" + i + "120000.jpg")));
+                    Assert.Contains("Image 000099990" + i + "120000.jpg: edDescr is empty.", UI.Status(frm));
+                }
             }
         }
     }
