@@ -8,11 +8,18 @@ namespace Fenvilia.Tests
 {
     public class InstallTests
     {
-        // The stand-in server's accounts downloaded, North's N-1001 open on the Install page
-        private static frmMain OpenAccount(Sandbox box, string sAccountCode)
+        // The stand-in server's accounts downloaded, the account open on the Install page; with
+        // NMEA text, GPS enabled on a comm port file that holds it
+        private static frmMain OpenAccount(Sandbox box, string sAccountCode, string sNmea = null)
         {
             box.StartServer();
             frmMain frm = box.StartWithSite();
+            if (sNmea != null)
+            {
+                UI.Get<CheckBox>(frm, "checkBoxGPSEnabled").Checked = true;
+                UI.Get<TextBox>(frm, "textBoxGPSCommPort").Text = box.File("gps.nmea", sNmea);
+                box.SaveSettings(frm);
+            }
             UI.Click(frm, "buttonDownload");
             UI.Choose(frm, "North", sAccountCode);
             return frm;
@@ -24,11 +31,7 @@ namespace Fenvilia.Tests
             using (Sandbox box = new Sandbox())
             {
                 box.File("barcodes.txt", "AMR-777\n");
-                string sPort = box.File("gps.nmea", "$GPRMC,x\n$GPGGA,123519,4807.038,N,01131.000,W,1,08,0.9,545.4,M,46.9,M,,*47\n");
-                frmMain frm = OpenAccount(box, "N-1001");
-                UI.Get<CheckBox>(frm, "checkBoxGPSEnabled").Checked = true;
-                UI.Get<TextBox>(frm, "textBoxGPSCommPort").Text = sPort;
-                box.SaveSettings(frm);
+                frmMain frm = OpenAccount(box, "N-1001", "$GPRMC,x\n$GPGGA,123519,4807.038,N,01131.000,W,1,08,0.9,545.4,M,46.9,M,,*47\n");
 
                 UI.Get<TextBox>(frm, "textBoxNewMeterSN").Text = "NM-5";
                 UI.Click(frm, "buttonScanAMRSN");
@@ -90,15 +93,11 @@ namespace Fenvilia.Tests
         {
             using (Sandbox box = new Sandbox())
             {
-                string sPort = box.File("gps.nmea", "$GPGGA,123519,,,,,0,00,,,M,,M,,*47\n");
-                frmMain frm = OpenAccount(box, "N-1001");
-                UI.Get<CheckBox>(frm, "checkBoxGPSEnabled").Checked = true;
-                UI.Get<TextBox>(frm, "textBoxGPSCommPort").Text = sPort;
-                box.SaveSettings(frm);
+                frmMain frm = OpenAccount(box, "N-1001", "$GPGGA,123519,,,,,0,00,,,M,,M,,*47\n");
                 UI.Get<TextBox>(frm, "textBoxLatitude").Text = "1.5";
 
                 UI.Click(frm, "buttonGPS");
-                Assert.Contains("No GPS position could be read from " + sPort, UI.Status(frm));
+                Assert.Contains("No GPS position could be read from " + Globals.sGPSCommPort, UI.Status(frm));
                 Assert.Equal("1.5", UI.Get<TextBox>(frm, "textBoxLatitude").Text);
             }
         }

@@ -81,7 +81,6 @@ namespace AForge.Video.DirectShow
 
     public class VideoCapabilities
     {
-        public Size FrameSize;
     }
 
     public class VideoCaptureDevice : IVideoSource
@@ -99,13 +98,7 @@ namespace AForge.Video.DirectShow
 
         public VideoCapabilities[] SnapshotCapabilities
         {
-            get
-            {
-                using (Bitmap bmp = new Bitmap(sPicturePath))
-                {
-                    return new VideoCapabilities[] { new VideoCapabilities { FrameSize = bmp.Size } };
-                }
-            }
+            get { return new VideoCapabilities[] { new VideoCapabilities() }; }
         }
 
         public bool IsRunning

@@ -72,7 +72,7 @@ namespace System.Data.SqlServerCe
         }
     }
 
-    public class SqlCeConnection : IDisposable
+    public class SqlCeConnection
     {
         internal SqliteConnection sqliteConn;
         private string sPath;
@@ -111,11 +111,6 @@ namespace System.Data.SqlServerCe
             {
                 sqliteConn.Close();
             }
-        }
-
-        public void Dispose()
-        {
-            Close();
         }
 
         public SqlCeCommand CreateCommand()
