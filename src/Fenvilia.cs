@@ -511,6 +511,7 @@ namespace Fenvilia
                 case "ec": sDescr = "Invalid SiteID."; break;
                 case "ed": sDescr = "Descr is empty."; break;
                 case "ee": sDescr = "Duplicate Image Filename."; break;
+                default: blnSuccess = false; break;
             }
 
             return blnSuccess;
@@ -551,7 +552,7 @@ namespace Fenvilia
 
                 sPostData += "&image=" + outString;
                 sPostData += "&imageFN=" + sImageFN;
-                sPostData += "&descr=" + sDescr;
+                sPostData += "&descr=" + Uri.EscapeDataString(sDescr);
 
                 byte[] postBytes = System.Text.Encoding.ASCII.GetBytes(sPostData);
 

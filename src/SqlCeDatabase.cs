@@ -112,6 +112,7 @@ namespace Fenvilia
                 iErrCode = e.HResult;
                 bResult = false;
             }
+            cesqlEn.Dispose();
             return (bResult);
         }
 
@@ -121,12 +122,18 @@ namespace Fenvilia
             try
             {
                 //open
+                if (cesqlConn != null)
+                    cesqlConn.Close();
                 cesqlConn = null;
                 cesqlConn = new SqlCeConnection("Data Source = " + sDBFolder + sDBName);
                 cesqlConn.Open();
             }
             catch (SqlCeException e)
             {
+                // A connection that did not open is let go, so IsDBOpen reports false.
+                if (cesqlConn != null)
+                    cesqlConn.Dispose();
+                cesqlConn = null;
                 sErrMessage = e.ToString();
                 iErrCode = e.HResult;
                 bResult = false;
@@ -177,10 +184,10 @@ namespace Fenvilia
             bool bResult = true;
 
             SqlCeCommand cesqlcmd = cesqlConn.CreateCommand();
+            SqlCeDataReader SQLRead = null;
 
             try
             {
-                SqlCeDataReader SQLRead = null;
                 sSQL = "select " + sColName + " from " + sTable + " where " + sWhereClause;
                 cesqlcmd.CommandText = sSQL;
                 SQLRead = cesqlcmd.ExecuteReader();
@@ -196,15 +203,22 @@ namespace Fenvilia
                     iResult = 0;
                     bResult = false;
                 }
-                SQLRead.Close();
-                SQLRead.Dispose();
-                cesqlcmd.Dispose();
             }
             catch (SqlCeException e)
             {
                 sErrMessage = e.ToString();
                 iErrCode = e.HResult;
                 bResult = false;
+            }
+            finally
+            {
+                // Reader and command are let go on every path, an error's too.
+                if (SQLRead != null)
+                {
+                    SQLRead.Close();
+                    SQLRead.Dispose();
+                }
+                cesqlcmd.Dispose();
             }
             return (bResult);
         }
@@ -220,10 +234,10 @@ namespace Fenvilia
             bool bResult = true;
 
             SqlCeCommand cesqlcmd = cesqlConn.CreateCommand();
+            SqlCeDataReader SQLRead = null;
 
             try
             {
-                SqlCeDataReader SQLRead = null;
                 sSQL = "select " + sColName + " from " + sTable + " where " + sWhereClause;
                 cesqlcmd.CommandText = sSQL;
                 cesqlcmd.Parameters.AddRange(aParams);
@@ -238,15 +252,22 @@ namespace Fenvilia
                     sResult = "";
                     bResult = false;
                 }
-                SQLRead.Close();
-                SQLRead.Dispose();
-                cesqlcmd.Dispose();
             }
             catch (SqlCeException e)
             {
                 sErrMessage = e.ToString();
                 iErrCode = e.HResult;
                 bResult = false;
+            }
+            finally
+            {
+                // Reader and command are let go on every path, an error's too.
+                if (SQLRead != null)
+                {
+                    SQLRead.Close();
+                    SQLRead.Dispose();
+                }
+                cesqlcmd.Dispose();
             }
             return (bResult);
         }
@@ -297,7 +318,7 @@ namespace Fenvilia
 
         /// <summary>
         /// The reader is handed to the caller, who must close it. On no rows, sqlRead is left
-        /// unchanged and the empty reader is never closed.
+        /// unchanged and the empty reader is closed here.
         /// </summary>
         public bool SelectReturnReader(string sTable, string sWhereClause, string sColumnList, ref SqlCeDataReader sqlRead, ref string sErrMessage, ref int iErrCode, params SqlCeParameter[] aParams)
         {
@@ -325,6 +346,7 @@ namespace Fenvilia
                 }
                 else
                 {
+                    reader.Close();
                     bResult = false;
                 }
             }
@@ -411,8 +433,7 @@ namespace Fenvilia
                     bResult = false;
                     return (bResult);
                 }
-                // Counted even when the update returned false, unlike the account path below.
-                iCountUpdated++;
+                if (bResult) iCountUpdated++;
             }
             else
             {
@@ -440,8 +461,7 @@ namespace Fenvilia
                     bResult = false;
                     return (bResult);
                 }
-                // Counted even when the insert returned false.
-                iCountAdded++;
+                if (bResult) iCountAdded++;
             }
             return (bResult);
         }

@@ -296,7 +296,7 @@ namespace Fenvilia
                 // Cleared first so that one Snap click takes only one frame.
                 needSnapshot = false;
 
-                pictureBoxCaptured.Image = image;   //Show the captured image
+                pictureBoxCaptured.Image = (Bitmap)image.Clone();   //Show a copy of the captured image; the player disposes its frame when the next one comes
 
                 // g_image is a separate copy, so Keep saves a bitmap that does not depend on the
                 // frame the player handed over.
@@ -353,7 +353,7 @@ namespace Fenvilia
 
             try
             {
-                sFileName = System.IO.Directory.GetFiles(Globals.sImageFolder);
+                sFileName = System.IO.Directory.Exists(Globals.sImageFolder) ? System.IO.Directory.GetFiles(Globals.sImageFolder) : new String[0];     //No folder yet: no images; Keep creates it
             }
             catch (Exception e29)
             {

@@ -103,13 +103,15 @@ namespace Fenvilia.Tests
         }
 
         [Fact]
-        public void AddImage_KeepsSnapshotsNamedAfterTheShownAccount_AndRemembersTheCamera()
+        public void AddImage_MakesTheImageFolderAgain_KeepsSnapshotsNamedAfterTheShownAccount_AndRemembersTheCamera()
         {
             using (Sandbox box = new Sandbox())
             {
                 box.Cameras("cam1", "cam2");
                 frmMain frm = OpenAccount(box, "N-1001");
-                UI.AddImages(frm, 1, 2);
+                Directory.Delete(Globals.sImageFolder);
+
+                Assert.Equal("64x48", UI.AddImages(frm, 1, 2));
 
                 string[] aNames = Directory.GetFiles(Globals.sImageFolder).Select(Path.GetFileName).OrderBy(s => s).ToArray();
                 Assert.Equal(2, aNames.Length);
@@ -132,8 +134,7 @@ namespace Fenvilia.Tests
                     File.WriteAllText(Path.Combine(Globals.sImageFolder, "000010010" + i + "120000.jpg"), "");
                 }
                 File.WriteAllText(Path.Combine(Globals.sImageFolder, "0000100209120000.jpg"), "");
-                UI.AddImages(frm, 0, 1);
-
+                Assert.Equal("64x48", UI.AddImages(frm, 0, 1));
                 Assert.Single(Directory.GetFiles(Globals.sImageFolder, "0000100109*.jpg"));
             }
         }

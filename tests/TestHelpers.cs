@@ -159,9 +159,25 @@ namespace Fenvilia.Tests
         }
 
         // Clicks Add Image; in the dialog picks the camera, then snaps and keeps iKeeps times and closes.
-        public static void AddImages(frmMain frm, int iCamera, int iKeeps)
+        // Gives the preview's size as it was some frames after the last snap, or the message box
+        // that came up instead, which is closed and ends the dialog.
+        public static string AddImages(frmMain frm, int iCamera, int iKeeps)
         {
             int iTicks = 0;
+            int iShownTicks = 0;
+            string sSeen = "";
+            // A message box comes up inside a click that the timer made, so another timer closes it
+            Timer watcher = new Timer { Interval = 100 };
+            watcher.Tick += (sender, e) =>
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                if (box != null)
+                {
+                    sSeen = "message box " + box.Text;
+                    iKeeps = 0;
+                    box.Close();
+                }
+            };
             Timer timer = new Timer { Interval = 100 };
             timer.Tick += (sender, e) =>
             {
@@ -176,8 +192,18 @@ namespace Fenvilia.Tests
                 {
                     cameras.SelectedIndex = iCamera;
                 }
-                else if (iKeeps > 0 && Get<Button>(dlg, "buttonKeepImage").Enabled)
+                else if (iKeeps > 0 && Get<Button>(dlg, "buttonKeepImage").Enabled && ++iShownTicks > 3)
                 {
+                    Image preview = Get<PictureBox>(dlg, "pictureBoxCaptured").Image;
+                    try
+                    {
+                        sSeen = preview.Width + "x" + preview.Height;
+                    }
+                    catch (ArgumentException ex)
+                    {
+                        sSeen = "preview: " + ex.Message;
+                    }
+                    iShownTicks = 0;
                     Click(dlg, "buttonKeepImage");
                     iKeeps--;
                 }
@@ -185,15 +211,18 @@ namespace Fenvilia.Tests
                 {
                     Click(dlg, "buttonSnapImage");
                 }
-                if (iKeeps == 0 || iTicks > 150)
+                if (iKeeps <= 0 || iTicks > 150)
                 {
                     timer.Stop();
                     dlg.Close();
                 }
             };
+            watcher.Start();
             timer.Start();
             Click(frm, "buttonAddImage");
             timer.Dispose();
+            watcher.Dispose();
+            return sSeen;
         }
 
         public static string Status(frmMain frm)

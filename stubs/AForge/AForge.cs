@@ -162,6 +162,7 @@ namespace AForge.Controls
 
         private IVideoSource videoSource;
         private Bitmap currentFrame;
+        private object oFrameLock = new object();
 
         public IVideoSource VideoSource
         {
@@ -216,7 +217,16 @@ namespace AForge.Controls
             {
                 handler(this, ref frame);
             }
-            currentFrame = frame;
+            // The frame handed to NewFrame is the player's own: it is painted until the next one
+            // comes, then disposed.
+            lock (oFrameLock)
+            {
+                if (currentFrame != null)
+                {
+                    currentFrame.Dispose();
+                }
+                currentFrame = frame;
+            }
             try
             {
                 if (IsHandleCreated)
@@ -231,10 +241,12 @@ namespace AForge.Controls
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            Bitmap frame = currentFrame;
-            if (frame != null)
+            lock (oFrameLock)
             {
-                e.Graphics.DrawImage(frame, ClientRectangle);
+                if (currentFrame != null)
+                {
+                    e.Graphics.DrawImage(currentFrame, ClientRectangle);
+                }
             }
             base.OnPaint(e);
         }

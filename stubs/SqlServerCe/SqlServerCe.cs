@@ -46,7 +46,7 @@ namespace System.Data.SqlServerCe
     {
     }
 
-    public class SqlCeEngine
+    public class SqlCeEngine : IDisposable
     {
         private string sPath;
 
@@ -70,9 +70,14 @@ namespace System.Data.SqlServerCe
                 throw new SqlCeException(e);
             }
         }
+
+        // SQLite's CreateFile holds nothing open
+        public void Dispose()
+        {
+        }
     }
 
-    public class SqlCeConnection
+    public class SqlCeConnection : IDisposable
     {
         internal SqliteConnection sqliteConn;
         private string sPath;
@@ -116,6 +121,14 @@ namespace System.Data.SqlServerCe
         public SqlCeCommand CreateCommand()
         {
             return new SqlCeCommand(this);
+        }
+
+        public void Dispose()
+        {
+            if (sqliteConn != null)
+            {
+                sqliteConn.Dispose();
+            }
         }
     }
 
