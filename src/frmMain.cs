@@ -681,6 +681,11 @@ namespace Fenvilia
         /// </summary>
         private void UploadImages()
         {
+            // No image folder: no images to send
+            if (!Directory.Exists(Globals.sImageFolder))
+            {
+                return;
+            }
             foreach (string sImagePath in Directory.GetFiles(Globals.sImageFolder))
             {
                 SyncClass sync = new SyncClass();

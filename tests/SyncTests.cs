@@ -101,6 +101,7 @@ namespace Fenvilia.Tests
                 UI.Click(frm, "buttonDownload");
                 UI.Sql("update Account set Status = 1, NewMeterSN = 'NM-1', stamp_status_change = '2026-12-01 10:00:00' where UniqueID = 1001");
                 UI.Sql("insert into Account (UniqueID, AccountCode, MeterSN, Status) values (9999, 'X', 'M', 1)");
+                Directory.Delete(Globals.sImageFolder);
 
                 UI.Click(frm, "buttonUpload");
                 Assert.Equal("2", UI.Text("Account", "UniqueID = 1001", "Status"));
