@@ -135,6 +135,7 @@ namespace Fenvilia.Tests
                 }
                 File.WriteAllText(Path.Combine(Globals.sImageFolder, "0000100209120000.jpg"), "");
                 Assert.Equal("64x48", UI.AddImages(frm, 0, 1));
+
                 Assert.Single(Directory.GetFiles(Globals.sImageFolder, "0000100109*.jpg"));
             }
         }
