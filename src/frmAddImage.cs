@@ -468,12 +468,11 @@ namespace Fenvilia
 
         private void comboBoxCameras_SelectedIndexChanged(object sender, EventArgs e)
         {
-            string MySQLDBName = "Setting";
-            string comdWhere;
-            string GetColName = "Code";
-            string sRetCode = "";
-            int iRetCode = 0;
-            string crcb = "";
+            string sTable = "Setting";
+            string sColName = "Code";
+            string sErrMessage = "";
+            int iErrCode = 0;
+            string sResult = "";
             
 
             //While the form is being built the selection is only initialized; once shown, a change
@@ -491,20 +490,20 @@ namespace Fenvilia
             OpenCamera();
             Globals.sSelectedCameraName = comboBoxCameras.Items[comboBoxCameras.SelectedIndex].ToString();
 
-            string iWhere;
+            string sWhereClause;
 
-            // Setting row 1031 keeps the selected camera name in its Code column. If the row
-            // exists it is updated, otherwise it is inserted.
-            iWhere = "SettingID = " + String.Format("{0}", 1031);
+            // The eSettingSelectedCameraName row keeps the selected camera name in its Code column.
+            // If the row exists it is updated, otherwise it is inserted.
+            sWhereClause = "SettingID = " + ((int)SqlCeDatabase.eSettingID.eSettingSelectedCameraName).ToString();
 
-            if (GlobalVars.dbi.SelectReturnStringCol(MySQLDBName, iWhere, GetColName, ref crcb, ref sRetCode, ref iRetCode))
+            if (GlobalVars.dbi.SelectReturnStringCol(sTable, sWhereClause, sColName, ref sResult, ref sErrMessage, ref iErrCode))
             {
 
                 // Single quotes are doubled so that a camera name with an apostrophe stays inside
                 // the SQL string literal.
-                string tCommand = "update " + MySQLDBName + " set " + GetColName + " = '" + comboBoxCameras.Items[comboBoxCameras.SelectedIndex].ToString().Replace("'", "''") + "' where SettingID = " + String.Format("{0}", 1031);
+                string sSQLCommand = "update " + sTable + " set " + sColName + " = '" + comboBoxCameras.Items[comboBoxCameras.SelectedIndex].ToString().Replace("'", "''") + "' where SettingID = " + ((int)SqlCeDatabase.eSettingID.eSettingSelectedCameraName).ToString();
 
-                if (!GlobalVars.dbi.ExecuteNonQuery(tCommand, ref sRetCode, ref iRetCode))
+                if (!GlobalVars.dbi.ExecuteNonQuery(sSQLCommand, ref sErrMessage, ref iErrCode))
                 {
                     MessageBox.Show("Could not update Selected Camera Name");
                 }
@@ -512,9 +511,9 @@ namespace Fenvilia
             }
             else
             {
-                string tCommand = "insert into " + MySQLDBName + " (SettingID, " + GetColName + ") values (" + String.Format("{0}", 1031) + ", '" + comboBoxCameras.Items[comboBoxCameras.SelectedIndex].ToString().Replace("'", "''") + "')";
+                string sSQLCommand = "insert into " + sTable + " (SettingID, " + sColName + ") values (" + ((int)SqlCeDatabase.eSettingID.eSettingSelectedCameraName).ToString() + ", '" + comboBoxCameras.Items[comboBoxCameras.SelectedIndex].ToString().Replace("'", "''") + "')";
 
-                if (!GlobalVars.dbi.ExecuteNonQuery(tCommand, ref sRetCode, ref iRetCode))
+                if (!GlobalVars.dbi.ExecuteNonQuery(sSQLCommand, ref sErrMessage, ref iErrCode))
                 {
                     MessageBox.Show("Could not update Selected Camera Name");
                 }
