@@ -528,7 +528,7 @@ namespace Fenvilia
             sErrMessage = "";
             iErrCode = 0;
 
-            string strUID = string.Format("{0}", iAccountID.ToString("D8"));
+            string strUID = iAccountID.ToString("D8");
             sWebImagePost = Globals.sBaseSyncImageURL;
 
             responseString="";

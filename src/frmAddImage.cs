@@ -342,20 +342,20 @@ namespace Fenvilia
             s_ReturnFileName = "";                                                              //Clear out our End Result Variable
 
             String s_Account_And_First_Compare, s_Account_And_Second_Compare, s_Second_Digits, s_Second_Compare;
-            String[] sFileName;
+            String[] sFileNames;
             int i_Position = 0;
-            int i_Test;
+            int i_NextNumber;
             bool bExceeds;
 
             bExceeds = false;
 
-            s_Account_And_First_Compare = String.Format("{0}", GlobalVars.iCurrentAccountID.ToString("D8"));       //First Compare: the eight digit account number at the start of the file name
+            s_Account_And_First_Compare = GlobalVars.iCurrentAccountID.ToString("D8");       //First Compare: the eight digit account number at the start of the file name
 
             try
             {
-                sFileName = System.IO.Directory.Exists(Globals.sImageFolder) ? System.IO.Directory.GetFiles(Globals.sImageFolder) : new String[0];     //No folder yet: no images; Keep creates it
+                sFileNames = System.IO.Directory.Exists(Globals.sImageFolder) ? System.IO.Directory.GetFiles(Globals.sImageFolder) : new String[0];     //No folder yet: no images; Keep creates it
             }
-            catch (Exception e29)
+            catch (Exception)
             {
                 MessageBox.Show("Invalid Directory: " + Globals.sImageFolder);
                 b_reply = false;
@@ -365,13 +365,13 @@ namespace Fenvilia
             s_Second_Compare = i_Position.ToString("00");           //Second Compare: the two digit image number that follows the account number
 
             //Now we just go through each file in the list, searching for matches...
-            foreach (string sFileName0 in sFileName)
+            foreach (string sFileName in sFileNames)
             {
-                if (sFileName0.Length >= 16)                                                                         //Make sure we've got enough String to do a safe mid
+                if (sFileName.Length >= 16)                                                                         //Make sure we've got enough String to do a safe mid
                 {
                     // The name part is 8 + 2 + 6 + 4 = 20 characters, so the last 20 characters of
                     // the full path are the file name without the folder.
-                    s_Account_And_Second_Compare = sFileName0.Substring(sFileName0.Length - 20);                     //Grab the search string from the end of the filename... 20 characters covers account, image number, time and extension
+                    s_Account_And_Second_Compare = sFileName.Substring(sFileName.Length - 20);                     //Grab the search string from the end of the filename... 20 characters covers account, image number, time and extension
                     if (s_Account_And_Second_Compare.Substring(0, 8) == s_Account_And_First_Compare)                 //This will determine if this is just a match for the account... if it is... we've got images
                     {
                         s_Second_Digits = s_Account_And_Second_Compare.Substring(8, 2);                              //The two digits of the image number
@@ -402,9 +402,9 @@ namespace Fenvilia
 
             // If the account has no images yet, s_Second_Compare is still "00" and the first file
             // gets number "01".
-            i_Test = int.Parse(s_Second_Compare) + 1;                                                               //The next image number follows the highest one found
+            i_NextNumber = int.Parse(s_Second_Compare) + 1;                                                               //The next image number follows the highest one found
 
-            s_Second_Digits = i_Test.ToString("00");
+            s_Second_Digits = i_NextNumber.ToString("00");
 
             //File name: account number, image number and time of day.
             s_ReturnFileName = System.IO.Path.Combine(Globals.sImageFolder, s_Account_And_First_Compare + s_Second_Digits + DateTime.Now.ToString("HHmmss") + ".jpg");
