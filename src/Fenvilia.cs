@@ -523,7 +523,6 @@ namespace Fenvilia
             bool success = true;
             string sErrCode = "";
             string sDescription = "";
-            string outString = "";
 
             sErrMessage = "";
             iErrCode = 0;
@@ -548,9 +547,8 @@ namespace Fenvilia
                 byte[] bytes = GetBytesFromFile(sImagePath);
                 string base64String = Convert.ToBase64String(bytes);
                 string urlEncoded = base64String.Replace("+", "%2B"); // replace '+' because it is URL escape character that represents +, not a space!
-                outString = urlEncoded;
 
-                sPostData += "&image=" + outString;
+                sPostData += "&image=" + urlEncoded;
                 sPostData += "&imageFN=" + sImageFN;
                 sPostData += "&descr=" + Uri.EscapeDataString(sDescr);
 
@@ -841,7 +839,7 @@ namespace Fenvilia
             return success;
         }
 
-        //Parse and put into account table; Phase I version
+        //Parse and put into account table
         public bool ParseXMLAccount(ref string sErrMessage, ref int iErrCode, ref int iCountUpdated, ref int iCountAdded)
         {
             XmlNodeList nodAccounts = nodRoot.GetElementsByTagName("account"); 

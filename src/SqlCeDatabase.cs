@@ -370,7 +370,7 @@ namespace Fenvilia
             bool bResult = true;
             try
             {
-                cesqlcmd.CommandText = (sCmd);
+                cesqlcmd.CommandText = sCmd;
                 cesqlcmd.Parameters.AddRange(aParams);
                 cesqlcmd.ExecuteNonQuery();
             }
